@@ -56,7 +56,7 @@ namespace VelnoLia.ApiControllers
                     request.TraitFilter[i] = new PersonTraitFilterCriteria
                     {
                         TraitTypeId = filter.TraitFilter[i].TraitTypeId,
-                        ConditionOperator = filter.TraitFilter[i].ConditionOperator,
+                        ConditionOperator = (Jalbeno.WCF.ContactService.Contracts.DataContracts.PersonTraitFilterConditionOperator) filter.TraitFilter[i].ConditionOperator,
                         Value = filter.TraitFilter[i].Value,
                     };
                 }

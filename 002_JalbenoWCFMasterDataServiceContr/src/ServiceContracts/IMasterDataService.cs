@@ -28,5 +28,11 @@ namespace Jalbeno.WCF.MasterDataService.Contracts.ServiceContracts
 
 		[OperationContract]
 		ShiftType[] GetAbsentAndAccountShiftTypesByPerson(Period period, int personId);
+
+		[OperationContract]
+		Season[] GetSeasons();
+
+		[OperationContract]
+		Season[] GetAllSeasons();
 	}
 }

@@ -33,7 +33,7 @@ namespace VelnoLia.Controllers.Api
         {
             var types = Infrastructure.ServiceClientFactory.CreateMasterDataServiceClient(this.User)
                 .Return(s => s.GetPersonTraitTypes())
-                .Select(d => new PersonTraitType { Id = d.PersonTraitTypeId, Name = d.Name, DataType = d.DataType })
+                .Select(d => new PersonTraitType { Id = d.Id, Name = d.Name, DataType = (PersonTraitDataType) d.DataType })
                 .ToArray();
 
             return this.Ok(types);
