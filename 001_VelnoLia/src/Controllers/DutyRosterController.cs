@@ -125,6 +125,7 @@ namespace VelnoLia.Controllers
 				// set view bags
 				ViewBag.Title = Resources.DutyRosterIndexView_Title;
 				ViewBag.Departments = departments;
+				ViewBag.SeasonsList = ServiceClientFactory.CreateMasterDataServiceClient(User).Return(s => s.GetSeasons()).ToSelectListItemList();
 				ViewBag.Error = Resources.DutyRosterController_Index_CreateReportFailed;
 
 				return View(model);

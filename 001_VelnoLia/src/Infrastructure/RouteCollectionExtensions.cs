@@ -35,7 +35,7 @@ namespace VelnoLia.Infrastructure {
             string.Format("{0}/{1}", item.CultureName, url),
             defaults,
             constraints,
-            namespaces);
+            namespaces).Defaults[Locale.CultureSegmentName] = item.CultureName;
       }
 
       routes.MapRoute(
