@@ -28,27 +28,15 @@ namespace DataService
         };
 
         private static readonly string[] WorkAreaNames = { null, "Violin", "Viola", "Cello", "Flute" };
-        private static readonly Role[] Roles =
-        {
-            new Role { Id = 1, WorkAreaId = 1, Name = "Violin tutti" }, new Role { Id = 2, WorkAreaId = 1, Name = "Concertmaster" },
-            new Role { Id = 3, WorkAreaId = 2, Name = "Viola tutti" }, new Role { Id = 4, WorkAreaId = 3, Name = "Cello tutti" },
-            new Role { Id = 5, WorkAreaId = 3, Name = "Solo cello" }, new Role { Id = 6, WorkAreaId = 4, Name = "Flute" },
-            new Role { Id = 7, WorkAreaId = 4, Name = "Piccolo" }
-        };
 
-        private static readonly Musician[] Contracts =
+        private static readonly Role[] Roles = new[] { (1, "Violin tutti"), (1, "Concertmaster"), (2, "Viola tutti"), (3, "Cello tutti"), (3, "Solo cello"), (4, "Flute"), (4, "Piccolo") }
+            .Select((r, i) => new Role { Id = i + 1, WorkAreaId = r.Item1, Name = r.Item2 }).ToArray();
+
+        private static readonly Musician[] Contracts = new[]
         {
-            new Musician { Id = 1, DepartmentId = 1, WorkAreaId = 1, Name = "Anna Berg" },
-            new Musician { Id = 2, DepartmentId = 1, WorkAreaId = 1, Name = "Jonas Keller" },
-            new Musician { Id = 3, DepartmentId = 1, WorkAreaId = 1, Name = "Mira Sand", Production = true },
-            new Musician { Id = 4, DepartmentId = 1, WorkAreaId = 2, Name = "Paul Lind" },
-            new Musician { Id = 5, DepartmentId = 1, WorkAreaId = 2, Name = "Eva Roth" },
-            new Musician { Id = 6, DepartmentId = 1, WorkAreaId = 3, Name = "Lena Vogt" },
-            new Musician { Id = 7, DepartmentId = 1, WorkAreaId = 3, Name = "Tom Hahn", Production = true },
-            new Musician { Id = 8, DepartmentId = 1, WorkAreaId = 4, Name = "Ida Brand" },
-            new Musician { Id = 9, DepartmentId = 2, WorkAreaId = 1, Name = "Ole Fink" },
-            new Musician { Id = 10, DepartmentId = 2, WorkAreaId = 3, Name = "Sara Moos" }
-        };
+            (1, 1, "Anna Berg", false), (1, 1, "Jonas Keller", false), (1, 1, "Mira Sand", true), (1, 2, "Paul Lind", false), (1, 2, "Eva Roth", false),
+            (1, 3, "Lena Vogt", false), (1, 3, "Tom Hahn", true), (1, 4, "Ida Brand", false), (2, 1, "Ole Fink", false), (2, 3, "Sara Moos", false)
+        }.Select((c, i) => new Musician { Id = i + 1, DepartmentId = c.Item1, WorkAreaId = c.Item2, Name = c.Item3, Production = c.Item4 }).ToArray();
 
         private static readonly Formula[] Formulas = { new Formula { Id = 1, Name = "Services" }, new Formula { Id = 2, Name = "Hours" } };
         private static readonly List<Act> Activities = new List<Act>();
