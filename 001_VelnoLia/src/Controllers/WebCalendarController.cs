@@ -97,7 +97,7 @@ namespace VelnoLia.Controllers
                                   Description = model.Description,
                                   Id = Guid.Empty,
                                   WebCalendarProfileDataProviderId = model.ProviderId,
-                                  Settings = new PersonalAppointmentsWebCalendarSettings(),
+                                  Settings = new PersonalAppointmentsWebCalendarProfileModel().ToProfile().Settings,
                               };
 
             client.Use(s => s.AddPersonalWebCalendarProfile(profile));

@@ -103,7 +103,7 @@ namespace Jalbeno.WCF.WebCalendarService.Contracts.ServiceContracts
 		[OperationContract]
 		void DeletePersonalWebCalendarProfile(Guid id);
 
-		/// <summary>The profile's calendar as an iCalendar (.ics) file; null when there is no such profile.</summary>
+		/// <summary>The profile's calendar as an iCalendar (.ics) file; empty when there is no such profile (a null stream can't be sent).</summary>
 		[OperationContract]
 		Stream GetCalendarFile(Guid profileId, CalendarMethod method);
 	}
