@@ -97,7 +97,7 @@ namespace VelnoLia.Controllers
                                   Description = model.Description,
                                   Id = Guid.Empty,
                                   WebCalendarProfileDataProviderId = model.ProviderId,
-                                  Settings = new PersonalAppointmentsWebCalendarProfileModel().ToProfile().Settings,
+                                  Settings = new PersonalAppointmentsWebCalendarSettings(),
                               };
 
             client.Use(s => s.AddPersonalWebCalendarProfile(profile));

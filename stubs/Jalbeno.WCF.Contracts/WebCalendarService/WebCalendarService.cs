@@ -33,6 +33,14 @@ namespace Jalbeno.WCF.WebCalendarService.Contracts.DataContracts
 	[DataContract()]
 	public class PersonalAppointmentsWebCalendarSettings
 	{
+		/// <summary>A new calendar's settings: every kind, 90 days back and 730 ahead.</summary>
+		public PersonalAppointmentsWebCalendarSettings()
+		{
+			IncludeCastAppointments = IncludeDutyRosterAppointments = IncludeAbsenceAppointments = IncludeTravelAppointments = true;
+			DaysOffsetInPast = 90;
+			DaysOffsetInFuture = 730;
+		}
+
 		[DataMember()]
 		public bool IncludeCastAppointments { get; set; }
 
