@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Jalbeno.Framework.Tools;
 using Jalbeno.WCF.Common.Contracts.DataContracts;
 using Jalbeno.WCF.DepartmentScheduleService.Contracts.DataContracts;
 using Jalbeno.WCF.DepartmentScheduleService.Contracts.MessageContracts;
@@ -47,7 +48,7 @@ namespace DataService
         /// <summary>Six weeks around today: rehearsals on weekdays, performances Wednesday, Friday and Saturday; Sundays are free.</summary>
         static DepartmentScheduleService()
         {
-            var monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+            var monday = DateTime.Today.GetLastWeekday(DayOfWeek.Monday);
             for (var day = monday.AddDays(-14); day < monday.AddDays(28); day = day.AddDays(1))
             {
                 if (day.DayOfWeek != DayOfWeek.Saturday && day.DayOfWeek != DayOfWeek.Sunday)
@@ -148,7 +149,11 @@ namespace DataService
 
         private static Cast ToCast(CastEntry cast) => new Cast { CastId = cast.Id, RoleName = Roles[cast.RoleId - 1].Name, IsReadOnly = cast.ReadOnly };
 
-        public Department[] GetDepartmentsUserCanReadOrWrite() => Caller.User() == null ? null : Orchestras;
+        public Department[] GetDepartmentsUserCanReadOrWrite()
+        {
+            Caller.User();
+            return Orchestras;
+        }
 
         public DepartmentScheduleData GetScheduleData(int departmentId, Period period)
         {
@@ -295,12 +300,8 @@ namespace DataService
 
             return new PrintCastResponse
             {
-                CreateFileResultMetaData = new CreateFileResultMetaData
-                {
-                    OperationResult = new OperationResult { Success = true },
-                    FileMetaData = new FileMetaData { FileType = "text/plain", FileName = $"Cast {orchestra.Name} {period.Start:yyyy-MM-dd}.txt" }
-                },
-                FileByteStream = new MemoryStream(Encoding.UTF8.GetBytes(text.ToString()))
+                CreateFileResultMetaData = Print.Succeeded($"Cast {orchestra.Name} {period.Start:yyyy-MM-dd}.txt"),
+                FileByteStream = Print.Document(text.ToString())
             };
         }
     }

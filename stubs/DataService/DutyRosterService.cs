@@ -3,7 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Jalbeno.WCF.Common.Contracts.DataContracts;
+using Jalbeno.Framework.Tools;
 using Jalbeno.WCF.DutyRosterService.Contracts.DataContracts;
 using Jalbeno.WCF.DutyRosterService.Contracts.MessageContracts;
 using Jalbeno.WCF.DutyRosterService.Contracts.ServiceContracts;
@@ -34,7 +34,7 @@ namespace DataService
             new Person { Id = 5, DepartmentId = 3, Name = "Theo Technik" }
         };
 
-        private static readonly DateTime ThisSunday = DateTime.Today.AddDays((7 - (int)DateTime.Today.DayOfWeek) % 7);
+        private static readonly DateTime ThisSunday = DateTime.Today.GetNextWeekday(DayOfWeek.Sunday);
 
         /// <summary>Choir prints by month, the others by week; each department has released two to four weeks ahead.</summary>
         public static readonly Department[] Departments = MasterDataService.Departments.Select(d => new Department
@@ -53,7 +53,11 @@ namespace DataService
                 .Select(date => new Duty { Date = date, Person = p, ShiftType = MasterDataService.ShiftTypes[(date.DayOfYear / 7 + p.Id) % 2].Name }))
             .ToArray();
 
-        public Department[] GetDepartments() => Caller.User() == null ? null : Departments;
+        public Department[] GetDepartments()
+        {
+            Caller.User();
+            return Departments;
+        }
 
         public CreateDutyRosterPrintResponse CreateDutyRosterPrint(CreateDutyRosterPrintRequest request)
         {
@@ -62,14 +66,14 @@ namespace DataService
             var department = Departments.FirstOrDefault(d => d.Id == parameter.DepartmentId);
             if (department == null || parameter.PeriodLength < 1)
             {
-                return new CreateDutyRosterPrintResponse { CreateFileResultMetaData = Failed($"No department {parameter.DepartmentId} or no period."), FileByteStream = new MemoryStream() };
+                return new CreateDutyRosterPrintResponse { CreateFileResultMetaData = Print.Failed($"No department {parameter.DepartmentId} or no period."), FileByteStream = new MemoryStream() };
             }
 
             var start = parameter.PeriodStart.Date;
             var end = (department.PrintPeriod == DutyRosterPrintPeriod.Monthly ? start.AddMonths(parameter.PeriodLength) : start.AddDays(7 * parameter.PeriodLength)).AddDays(-1);
             if (end > department.LastReleasedWeek)
             {
-                return new CreateDutyRosterPrintResponse { CreateFileResultMetaData = Failed($"Released only until {department.LastReleasedWeek:yyyy-MM-dd}."), FileByteStream = new MemoryStream() };
+                return new CreateDutyRosterPrintResponse { CreateFileResultMetaData = Print.Failed($"Released only until {department.LastReleasedWeek:yyyy-MM-dd}."), FileByteStream = new MemoryStream() };
             }
 
             var text = new StringBuilder()
@@ -83,18 +87,9 @@ namespace DataService
 
             return new CreateDutyRosterPrintResponse
             {
-                CreateFileResultMetaData = Succeeded($"DutyRoster_{department.Id}_{start:yyyy-MM-dd}.txt"),
-                FileByteStream = new MemoryStream(Encoding.UTF8.GetBytes(text.ToString()))
+                CreateFileResultMetaData = Print.Succeeded($"DutyRoster_{department.Id}_{start:yyyy-MM-dd}.txt"),
+                FileByteStream = Print.Document(text.ToString())
             };
         }
-
-        public static CreateFileResultMetaData Failed(string message) =>
-            new CreateFileResultMetaData { OperationResult = new OperationResult { Success = false, Message = message } };
-
-        public static CreateFileResultMetaData Succeeded(string fileName) => new CreateFileResultMetaData
-        {
-            OperationResult = new OperationResult { Success = true },
-            FileMetaData = new FileMetaData { FileType = "text/plain", FileName = fileName }
-        };
     }
 }

@@ -56,15 +56,35 @@ namespace DataService
             new ShiftType { Id = 4, Name = "Overtime account" }
         };
 
-        public Department[] GetDepartments() => Caller.User() == null ? null : Departments;
+        public Department[] GetDepartments()
+        {
+            Caller.User();
+            return Departments;
+        }
 
-        public OwnerGroup[] GetOwnerGroups() => Caller.User() == null ? null : OwnerGroups;
+        public OwnerGroup[] GetOwnerGroups()
+        {
+            Caller.User();
+            return OwnerGroups;
+        }
 
-        public ContactCategory[] GetContactCategories() => Caller.User() == null ? null : ContactCategories;
+        public ContactCategory[] GetContactCategories()
+        {
+            Caller.User();
+            return ContactCategories;
+        }
 
-        public PersonTraitType[] GetPersonTraitTypes() => Caller.User() == null ? null : PersonTraitTypes;
+        public PersonTraitType[] GetPersonTraitTypes()
+        {
+            Caller.User();
+            return PersonTraitTypes;
+        }
 
-        public ShiftType[] GetShiftTypes() => Caller.User() == null ? null : ShiftTypes;
+        public ShiftType[] GetShiftTypes()
+        {
+            Caller.User();
+            return ShiftTypes;
+        }
 
         public ShiftType[] GetShiftTypesByPerson(Period period, int personId) => GetShiftTypes().Where(s => s.StartTime.HasValue).ToArray();
 
@@ -74,6 +94,10 @@ namespace DataService
         /// <summary>The seasons that have begun.</summary>
         public Season[] GetSeasons() => GetAllSeasons().Where(s => s.Period.Start <= DateTime.Today).ToArray();
 
-        public Season[] GetAllSeasons() => Caller.User() == null ? null : Seasons;
+        public Season[] GetAllSeasons()
+        {
+            Caller.User();
+            return Seasons;
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace DataService
             var person = DutyRosterService.Persons.FirstOrDefault(p => p.UserName == userName);
             if (person == null || parameter.NumberOfMonths < 1)
             {
-                return new CreatePersonalMonthReportPrintResponse { CreateFileResultMetaData = DutyRosterService.Failed($"No contact for {userName} or no months."), FileByteStream = new MemoryStream() };
+                return new CreatePersonalMonthReportPrintResponse { CreateFileResultMetaData = Print.Failed($"No contact for {userName} or no months."), FileByteStream = new MemoryStream() };
             }
 
             var start = new DateTime(parameter.StartMonth.Year, (int)parameter.StartMonth.Month + 1, 1);
@@ -35,8 +35,8 @@ namespace DataService
 
             return new CreatePersonalMonthReportPrintResponse
             {
-                CreateFileResultMetaData = DutyRosterService.Succeeded($"MonthReport_{userName}_{start:yyyy-MM}.txt"),
-                FileByteStream = new MemoryStream(Encoding.UTF8.GetBytes(text.ToString()))
+                CreateFileResultMetaData = Print.Succeeded($"MonthReport_{userName}_{start:yyyy-MM}.txt"),
+                FileByteStream = Print.Document(text.ToString())
             };
         }
     }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using Jalbeno.WCF.Common.Contracts.DataContracts;
 using Jalbeno.WCF.SchedulesService.Contracts.DataContracts;
 using Jalbeno.WCF.SchedulesService.Contracts.MessageContracts;
@@ -31,7 +30,11 @@ namespace DataService
         /// <summary>The users who may create a schedule, where not everyone may.</summary>
         private static readonly Dictionary<int, string[]> Creators = new Dictionary<int, string[]> { [4] = new[] { "budget" } };
 
-        public Schedule[] GetSchedules() => Caller.User() == null ? null : Schedules;
+        public Schedule[] GetSchedules()
+        {
+            Caller.User();
+            return Schedules;
+        }
 
         public Schedule GetSchedule(string id) => GetSchedules().FirstOrDefault(s => s.Id.ToString() == id);
 
@@ -52,11 +55,7 @@ namespace DataService
                 error = "The schedule needs a production.";
             if (error != null)
             {
-                return new CreateScheduleResponse
-                {
-                    CreateFileResultMetaData = new CreateFileResultMetaData { OperationResult = new OperationResult { Message = error } },
-                    FileByteStream = new MemoryStream()
-                };
+                return new CreateScheduleResponse { CreateFileResultMetaData = Print.Failed(error), FileByteStream = new MemoryStream() };
             }
 
             var lines = new[]
@@ -72,16 +71,8 @@ namespace DataService
                 : string.Join("\n", lines) + "\n";
             return new CreateScheduleResponse
             {
-                CreateFileResultMetaData = new CreateFileResultMetaData
-                {
-                    OperationResult = new OperationResult { Success = true },
-                    FileMetaData = new FileMetaData
-                    {
-                        FileType = html ? "text/html" : "text/plain",
-                        FileName = $"schedule-{schedule.Id}-{parameter.Start:yyyy-MM-dd}.{(html ? "html" : "txt")}"
-                    }
-                },
-                FileByteStream = new MemoryStream(Encoding.UTF8.GetBytes(text))
+                CreateFileResultMetaData = Print.Succeeded($"schedule-{schedule.Id}-{parameter.Start:yyyy-MM-dd}.{(html ? "html" : "txt")}", html ? "text/html" : "text/plain"),
+                FileByteStream = Print.Document(text)
             };
         }
     }

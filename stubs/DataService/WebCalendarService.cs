@@ -74,7 +74,11 @@ namespace DataService
             return list;
         }
 
-        public WebCalendarProfile[] GetPublicWebCalendarProfiles() => Caller.User() == null ? null : PublicProfiles.Keys.ToArray();
+        public WebCalendarProfile[] GetPublicWebCalendarProfiles()
+        {
+            Caller.User();
+            return PublicProfiles.Keys.ToArray();
+        }
 
         public WebCalendarProfile[] GetPersonalWebCalendarProfiles()
         {
@@ -85,7 +89,11 @@ namespace DataService
             }
         }
 
-        public WebCalendarProfileDataProvider[] GetPersonalWebCalendarProfileDataProviders() => Caller.User() == null ? null : Providers;
+        public WebCalendarProfileDataProvider[] GetPersonalWebCalendarProfileDataProviders()
+        {
+            Caller.User();
+            return Providers;
+        }
 
         public WebCalendarProfile GetPersonalWebCalendarProfile(Guid id)
         {

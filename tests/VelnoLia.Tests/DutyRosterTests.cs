@@ -7,7 +7,6 @@ namespace VelnoLia.Tests
     [Collection("site")]
     public class DutyRosterTests
     {
-        private static readonly DateTime Monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
 
         private static HttpResponseMessage PostDutyRoster(string path, string department, string start, string end) =>
             Site.SignedIn("perso", "perso-pass").PostAsync(path, Site.Form(("DepartmentId", department), ("SeasonId", "0"),
@@ -20,15 +19,15 @@ namespace VelnoLia.Tests
             var page = Site.Text(Site.SignedIn("perso", "perso-pass").GetAsync("/DutyRoster/Index").Result);
             Assert.Matches("<option value=\"1\" data-max_end=\"[0-9.]+\" data-printperiod=\"1\">Orchestra</option>", page);
             Assert.Matches("<option value=\"\\d+\">\\d{4}/\\d{2}</option>", page);
-            Assert.Contains($"value=\"{Monday:dd.MM.yyyy}\"", page);
+            Assert.Contains($"value=\"{Site.Monday:dd.MM.yyyy}\"", page);
 
-            var response = PostDutyRoster("/DutyRoster/Index", "1", $"{Monday:dd.MM.yyyy}", $"{Monday.AddDays(6):dd.MM.yyyy}");
+            var response = PostDutyRoster("/DutyRoster/Index", "1", $"{Site.Monday:dd.MM.yyyy}", $"{Site.Monday.AddDays(6):dd.MM.yyyy}");
             Assert.Equal("text/plain", response.Content.Headers.ContentType.MediaType);
-            Assert.Equal($"DutyRoster_1_{Monday:yyyy-MM-dd}.txt", response.Content.Headers.ContentDisposition.FileName);
+            Assert.Equal($"DutyRoster_1_{Site.Monday:yyyy-MM-dd}.txt", response.Content.Headers.ContentDisposition.FileName);
             var print = Site.Text(response);
             Assert.Contains($"Duty roster: Orchestra", print);
-            Assert.Contains($"Period: {Monday:yyyy-MM-dd} to {Monday.AddDays(6):yyyy-MM-dd}", print);
-            Assert.Contains($"{Monday:yyyy-MM-dd}\tPaula Perso\t", print);
+            Assert.Contains($"Period: {Site.Monday:yyyy-MM-dd} to {Site.Monday.AddDays(6):yyyy-MM-dd}", print);
+            Assert.Contains($"{Site.Monday:yyyy-MM-dd}\tPaula Perso\t", print);
         }
 
         [Fact]
@@ -49,7 +48,7 @@ namespace VelnoLia.Tests
         [Fact]
         public void EndBeforeStartGivesTheFormAgain()
         {
-            var response = PostDutyRoster("/DutyRoster/Index", "1", $"{Monday:dd.MM.yyyy}", $"{Monday.AddDays(-1):dd.MM.yyyy}");
+            var response = PostDutyRoster("/DutyRoster/Index", "1", $"{Site.Monday:dd.MM.yyyy}", $"{Site.Monday.AddDays(-1):dd.MM.yyyy}");
             Assert.Null(response.Content.Headers.ContentDisposition);
             Assert.Contains("<form action=\"/DutyRoster/Index\"", Site.Text(response));
         }
@@ -57,7 +56,7 @@ namespace VelnoLia.Tests
         [Fact]
         public void FailedPrintShowsItsError()
         {
-            var page = Site.Text(PostDutyRoster("/DutyRoster/Index", "99", $"{Monday:dd.MM.yyyy}", $"{Monday.AddDays(6):dd.MM.yyyy}"));
+            var page = Site.Text(PostDutyRoster("/DutyRoster/Index", "99", $"{Site.Monday:dd.MM.yyyy}", $"{Site.Monday.AddDays(6):dd.MM.yyyy}"));
             Assert.Contains("The duty roster could not be created.", page);
             Assert.Matches("<option value=\"\\d+\">\\d{4}/\\d{2}</option>", page);
         }
@@ -65,7 +64,7 @@ namespace VelnoLia.Tests
         [Fact]
         public void DatesAreShownAndReadInTheCultureOfThePrefix()
         {
-            Assert.Contains($"value=\"{Monday.Month}/{Monday.Day}/{Monday.Year}\"",
+            Assert.Contains($"value=\"{Site.Monday.Month}/{Site.Monday.Day}/{Site.Monday.Year}\"",
                 Site.Text(Site.SignedIn("perso", "perso-pass").GetAsync("/en-US/DutyRoster/Index").Result));
 
             var year = DateTime.Today.Year - 1;

@@ -11,9 +11,8 @@ namespace VelnoLia.Tests
     [Collection("site")]
     public class OrchestraTests
     {
-        private static readonly DateTime Monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
-        private static readonly string Start = Monday.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
-        private static readonly string End = Monday.AddDays(6).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+        private static readonly string Start = Site.Monday.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+        private static readonly string End = Site.Monday.AddDays(6).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
 
         private static string Grid(HttpClient browser) =>
             Site.Text(browser.PostAsync("/Orchestra/ShowDisposition", Site.Form(("OrchestraId", "1"), ("Start", Start), ("End", End))).Result);

@@ -15,6 +15,9 @@ namespace VelnoLia.Tests
     public sealed class Site : IDisposable
     {
         public const string Address = "http://127.0.0.1:8080";
+
+        /// <summary>The Monday of this week, where the pages' default periods start.</summary>
+        public static readonly DateTime Monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
         private readonly Process m_process;
 
         public Site()
