@@ -67,6 +67,12 @@ namespace VelnoLia.Tests
             Assert.Contains($"value=\"{Site.Monday.Month}/{Site.Monday.Day}/{Site.Monday.Year}\"",
                 Site.Text(Site.SignedIn("perso", "perso-pass").GetAsync("/en-US/DutyRoster/Index").Result));
 
+            var admin = Site.SignedIn("admin", "admin-pass");
+            var schedules = Site.Text(admin.GetAsync("/en-US/Schedules").Result);
+            Assert.Contains("<form action=\"/en-US/Schedules\"", schedules);
+            Assert.Contains($"Period: {SchedulesTests.CurrentSeason}-08-01 to {SchedulesTests.CurrentSeason + 1}-07-31",
+                Site.Text(admin.PostAsync("/en-US/Schedules", Site.Form(SchedulesTests.Fields(schedules, "1"))).Result));
+
             var year = DateTime.Today.Year - 1;
             Assert.Contains($"Period: {year}-02-03", Site.Text(PostDutyRoster("/en-US/DutyRoster/Index", "1", $"02/03/{year}", $"12/12/{year}")));
             Assert.Contains($"Period: {year}-03-02", Site.Text(PostDutyRoster("/de-DE/DutyRoster/Index", "1", $"02/03/{year}", $"12/12/{year}")));

@@ -8,9 +8,9 @@ namespace VelnoLia.Tests
     [Collection("site")]
     public class SchedulesTests
     {
-        private static readonly int CurrentSeason = DateTime.Today.Month >= 8 ? DateTime.Today.Year : DateTime.Today.Year - 1;
+        internal static readonly int CurrentSeason = DateTime.Today.Month >= 8 ? DateTime.Today.Year : DateTime.Today.Year - 1;
 
-        private static (string, string)[] Fields(string page, string scheduleId) => new[]
+        internal static (string, string)[] Fields(string page, string scheduleId) => new[]
         {
             ("ScheduleId", scheduleId), ("SeasonId", CurrentSeason.ToString()), ("ProductionId", "0"), ("Format", "Html"),
             ("Start", Regex.Match(page, "name=\"Start\" type=\"text\" value=\"([^\"]+)\"").Groups[1].Value),

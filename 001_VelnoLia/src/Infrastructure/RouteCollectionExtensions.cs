@@ -25,17 +25,18 @@ namespace VelnoLia.Infrastructure {
 
     /// <summary>
     /// Registers one route per supported culture first, then the plain route. For example, "Home"
-    /// with "de-DE" becomes route "Home-de-DE" on "de-DE/{url}". Routes match in order, so prefixed
-    /// URLs hit the culture routes. Names must stay unique, so mapping the same name twice throws.
+    /// with "de-DE" becomes route "Home-de-DE" on "{culture}/{url}", with "culture" constrained to
+    /// "de-DE". Prefixed URLs hit their culture route, and URLs made for a prefixed request keep its
+    /// culture; the plain route serves the rest. Names must stay unique, so mapping the same name twice throws.
     /// </summary>
     public static void MapLocalizedRoute(this RouteCollection routes, string name, string url, object defaults, object constraints, string[] namespaces) {
       foreach (CultureConfig item in Locale.SupportedCultures) {
         routes.MapRoute(
             string.Format("{0}-{1}", name, item.CultureName),
-            string.Format("{0}/{1}", item.CultureName, url),
+            string.Format("{{{0}}}/{1}", Locale.CultureSegmentName, url),
             defaults,
             constraints,
-            namespaces).Defaults[Locale.CultureSegmentName] = item.CultureName;
+            namespaces).Constraints[Locale.CultureSegmentName] = item.CultureName;
       }
 
       routes.MapRoute(
