@@ -123,10 +123,13 @@ namespace VelnoLia.Tests
         [Fact]
         public void CastPrintDownloads()
         {
-            var response = Site.SignedIn("admin", "admin-pass").GetAsync($"/Orchestra/PrintCast?department=1&start={Start}&end={End}").Result;
+            var browser = Site.SignedIn("admin", "admin-pass");
+            var response = browser.GetAsync($"/Orchestra/PrintCast?department=1&start={Start}&end={End}").Result;
             Assert.Equal("text/plain", response.Content.Headers.ContentType.MediaType);
             Assert.EndsWith(".txt", response.Content.Headers.ContentDisposition.FileName.Trim('"'));
             Assert.Contains("Concertmaster: Anna Berg", Site.Text(response));
+            // A left-out date binds nothing, so the error names the missing parameter.
+            Assert.Contains("null entry for parameter &#39;start&#39;", Site.Text(browser.GetAsync($"/Orchestra/PrintCast?department=1&end={End}").Result));
         }
     }
 }

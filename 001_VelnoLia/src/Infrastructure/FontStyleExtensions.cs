@@ -27,7 +27,11 @@ namespace VelnoLia.Infrastructure
                 css = css.AddWithSpace("font-weight: normal;");
             }
 
-            if (fontStyle.IsFlaggedWith(FontStyle.Underline))
+            if (fontStyle.IsFlaggedWith(FontStyle.Underline) && fontStyle.IsFlaggedWith(FontStyle.Strikeout))
+            {
+                css = css.AddWithSpace("text-decoration: underline line-through;");
+            }
+            else if (fontStyle.IsFlaggedWith(FontStyle.Underline))
             {
                 css = css.AddWithSpace("text-decoration: underline;");
             }

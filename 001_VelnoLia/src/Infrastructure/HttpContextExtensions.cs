@@ -9,13 +9,18 @@ using VelnoLia.Infrastructure.Cookies;
 namespace VelnoLia.Infrastructure {
   public static class HttpContextExtensions {
     public static void SetAuthCookie<T>(this HttpContext httpContext, string name, bool rememberMe, T userData) {
-      // Reuses the default ticket's name, expiry and path, and replaces only UserData with the
-      // serialized JSON.
-      FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(FormsAuthentication.GetAuthCookie(name, rememberMe).Value);
-      string encryptedTicket = FormsAuthentication.Encrypt(new FormsAuthenticationTicket(ticket.Version, ticket.Name, ticket.IssueDate, ticket.Expiration, ticket.IsPersistent, JSONHelper.Serialize(userData), ticket.CookiePath));
-      // The cookie gets no Expires value, so it lasts for the browser session whatever rememberMe
-      // says.
-      httpContext.Response.Cookies.Add(new System.Web.HttpCookie(FormsAuthentication.FormsCookieName, encryptedTicket));
+      // Reuses the default cookie and its ticket's name, expiry and path, and replaces only UserData
+      // with the serialized JSON.
+      System.Web.HttpCookie cookie = FormsAuthentication.GetAuthCookie(name, rememberMe);
+      FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(cookie.Value);
+      cookie.Value = FormsAuthentication.Encrypt(new FormsAuthenticationTicket(ticket.Version, ticket.Name, ticket.IssueDate, ticket.Expiration, ticket.IsPersistent, JSONHelper.Serialize(userData), ticket.CookiePath));
+      // The cookie keeps the forms settings; with rememberMe it expires with the ticket, else it
+      // lasts for the browser session.
+      if (ticket.IsPersistent) {
+        cookie.Expires = ticket.Expiration;
+      }
+
+      httpContext.Response.Cookies.Add(cookie);
     }
 
     /// <summary>

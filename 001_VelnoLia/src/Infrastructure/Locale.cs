@@ -18,9 +18,9 @@ namespace VelnoLia.Infrastructure {
     // Languages must be 2 Chars or 3 chars long!!!
 
     static Locale() {
-      // Removes every "/ll-CC" or "/lll-CC" match, supported or not. For example,
+      // Removes a leading "/ll-CC" or "/lll-CC" segment, supported or not. For example,
       // "/de-DE/Home/Index" becomes "/Home/Index".
-      RemoveCultureSegmentRegex = new Regex("/[a-zA-Z]{2,3}\\-[a-zA-Z]{2}", RegexOptions.Compiled);
+      RemoveCultureSegmentRegex = new Regex("^/[a-zA-Z]{2,3}\\-[a-zA-Z]{2}(?=[/?]|$)", RegexOptions.Compiled);
 
       SystemDefaultCultureName = "de-DE";
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 using System.Web.Mvc;
 
 namespace VelnoLia.Models {
@@ -9,8 +10,8 @@ namespace VelnoLia.Models {
             // The client adapter must be registered under "rangedate"; min and max keep only the
             // date.
             ValidationType = "rangedate";
-            ValidationParameters["min"] = minValue.ToString("yyyy/MM/dd");
-            ValidationParameters["max"] = maxValue.ToString("yyyy/MM/dd");
+            ValidationParameters["min"] = minValue.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
+            ValidationParameters["max"] = maxValue.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
         }
     }
 }
