@@ -13,7 +13,6 @@ using Jalbeno.WCF.AttachmentService.Contracts.ServiceContracts;
 using VelnoLia.Controllers;
 using VelnoLia.Data;
 using VelnoLia.Infrastructure;
-using VelnoLia.Infrastructure.Localization;
 
 namespace VelnoLia.ApiControllers
 {

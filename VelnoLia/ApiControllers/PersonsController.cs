@@ -8,7 +8,6 @@ using Jalbeno.WCF.ContactService.Contracts.ServiceContracts;
 using VelnoLia.Controllers;
 using VelnoLia.Data;
 using VelnoLia.Infrastructure;
-using VelnoLia.Infrastructure.Localization;
 
 namespace VelnoLia.ApiControllers
 {

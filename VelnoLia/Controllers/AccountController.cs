@@ -14,7 +14,6 @@ using Jalbeno.WCF.Common.Contracts.DataContracts;
 using VelnoLia.Infrastructure;
 using VelnoLia.Infrastructure.Authentication;
 using VelnoLia.Infrastructure.Authorization;
-using VelnoLia.Infrastructure.Localization;
 using VelnoLia.Models.Account;
 
 namespace VelnoLia.Controllers

@@ -2,7 +2,6 @@ using Common.Logging;
 using System.Diagnostics.CodeAnalysis;
 using System.Web.Http;
 using Jalbeno.WCF.MasterDataService.Contracts.ServiceContracts;
-using VelnoLia.Infrastructure.ServiceClients.Extensions;
 using VelnoLia.Data;
 using VelnoLia.Models.Account;
 using Jalbeno.Framework.ServiceProxy;

@@ -4,7 +4,6 @@ using System.Web.Http;
 using Common.Logging;
 using Jalbeno.WCF.MasterDataService.Contracts.ServiceContracts;
 using VelnoLia.Data;
-using VelnoLia.Infrastructure.ServiceClients.Extensions;
 
 namespace VelnoLia.Controllers.Api
 {
