@@ -65,7 +65,7 @@ namespace VelnoLia.ApiControllers
                 client.Return(s => s.SearchContacts(request))
                     .SearchResults.Select(r =>
                     {
-                        var p = new Person
+                        return new Person
                         {
                             Id = r.PersonId,
                             Owner = new OwnerGroup
@@ -115,7 +115,6 @@ namespace VelnoLia.ApiControllers
                                 TraitTypeName = t.TraitTypeName,
                             }).ToArray(),
                         };
-                        return p;
                     }).ToArray();
 
             return Ok(result);

@@ -53,7 +53,7 @@ namespace VelnoLia.Controllers
 
 			foreach (var department in departments)
 			{
-				var selectListItemWithAttributes = new SelectListItemWithAttributes
+				departmentsList.Add(new SelectListItemWithAttributes
 				{
 					Text = department.Name,
 					Value = department.Id.ToString(),
@@ -62,8 +62,7 @@ namespace VelnoLia.Controllers
 						{"data-max_end", department.LastReleasedWeek.ToShortDateString()},
 						{"data-printperiod", GetJavascriptPrintPeriodValue(department.PrintPeriod)}
 					}
-				};
-				departmentsList.Add(selectListItemWithAttributes);
+				});
 			}
 
 			return departmentsList;

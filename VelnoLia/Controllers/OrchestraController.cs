@@ -222,8 +222,7 @@ namespace VelnoLia.Controllers
                 };
             var response = client.Return(s => s.PrintCast(request));
             var result = response.CreateFileResultMetaData;
-            var fileStream = response.FileByteStream;
-            return File(fileStream, result.FileMetaData.FileType, result.FileMetaData.FileName);
+            return File(response.FileByteStream, result.FileMetaData.FileType, result.FileMetaData.FileName);
         }
     }
 }

@@ -8,14 +8,12 @@ namespace VelnoLia.Infrastructure
         [NotNull]
         public static ForwardedHeaderData GetForwardedHeaderData([NotNull] this HttpRequestBase request)
         {
-            var forwardedHeader = new ForwardedHeaderData
+            return new ForwardedHeaderData
             {
                 ForwardedHost = request.Headers.Get("X-Forwarded-Host"),
                 ForwardedProtocol = request.Headers.Get("X-Forwarded-Proto"),
                 ForwardedPort = request.Headers.Get("X-Forwarded-Port")
             };
-
-            return forwardedHeader;
         }
     }
 }

@@ -69,7 +69,7 @@ namespace VelnoLia.Models.WebCalendar
 
         public PersonalAppointmentsWebCalendarProfile ToProfile()
         {
-            var profile = new PersonalAppointmentsWebCalendarProfile
+            return new PersonalAppointmentsWebCalendarProfile
                               {
                                   Id = Id,
                                   Name = Name,
@@ -85,8 +85,6 @@ namespace VelnoLia.Models.WebCalendar
 													 DaysOffsetInFuture = DaysOffsetInFuture
 								                 }
                               };
-
-            return profile;
         }
 
         public Guid Id { get; set; }
