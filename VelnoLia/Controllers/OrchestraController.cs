@@ -181,8 +181,8 @@ namespace VelnoLia.Controllers
 
         public ActionResult InstrumentFilterContent(Department department)
         {
-            var safeBox = ServiceClientFactory.CreateDepartmentScheduleServiceClient(HttpContext).Return(s => s.GetWorkareaFilter(department.DepartmentId));
-            var instruments = safeBox.Select(i => new CheckBoxListInfo { Value = i.WorkAreaId.ToString(System.Globalization.CultureInfo.InvariantCulture), DisplayText = i.WorkAreaName, IsChecked = i.IsSelected }).ToList();
+            var workAreaFilter = ServiceClientFactory.CreateDepartmentScheduleServiceClient(HttpContext).Return(s => s.GetWorkareaFilter(department.DepartmentId));
+            var instruments = workAreaFilter.Select(i => new CheckBoxListInfo { Value = i.WorkAreaId.ToString(System.Globalization.CultureInfo.InvariantCulture), DisplayText = i.WorkAreaName, IsChecked = i.IsSelected }).ToList();
             ViewData["orchestra"] = department;
             ViewData["instruments"] = instruments;
             var filterModel = new InstrumentFilterModel();

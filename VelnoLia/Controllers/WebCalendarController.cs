@@ -32,7 +32,7 @@ namespace VelnoLia.Controllers
         {
         }
 
-        /// <summary>Web-kalenderprofiler</summary>
+        /// <summary>Web-Kalenderprofile</summary>
         public ActionResult Index()
         {
             var client = Infrastructure.ServiceClientFactory.CreateWebCalendarServiceClient(this.HttpContext);

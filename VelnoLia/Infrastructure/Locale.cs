@@ -41,7 +41,7 @@ namespace VelnoLia.Infrastructure {
 
     /// <summary>
     /// This is the default culture of the current user.
-    /// It is usually set in <see cref="VelnoLia.Infrastructure.Authentication.CustomAuthorize"/>
+    /// It is set at application start from the DefaultCulture setting.
     /// </summary>
     public static string DefaultCultureName { get; set; }
 
